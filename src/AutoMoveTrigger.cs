@@ -19,7 +19,7 @@ public class AutoMoveTrigger : MonoBehaviour
             tPlayerPro = other.GetComponent<TPlayerPro>(); 
             // Only arms while untransformed and not already armed, so re-entering does not
             // overwrite the index.
-            if(tPlayerPro.TransState==TransState.Normal&&tPlayerPro.readyToMove==false)
+            if(tPlayerPro.TransState==TransitionState.normal&&tPlayerPro.readyToMove==false)
             {
                 tPlayerPro.myPointIndex = wayPointIndex;
                 // The AIPatrol to start is passed on to the child TransitionTrigger.

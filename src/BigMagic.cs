@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Magnet field around a player: while the button is held, pushes or pulls every player or ball
-/// tagged inside its trigger; a Both-property owner instead tethers the other player.
+/// tagged inside its trigger; a normal-property owner instead tethers the other player.
 /// </summary>
 public class BigMagic : MonoBehaviour
 {
@@ -71,9 +71,9 @@ public class BigMagic : MonoBehaviour
     void Update()
     {
         if (canMagic) {
-            // A Both owner only ends the tether here; starting it is left to other code setting
+            // A normal owner only ends the tether here; starting it is left to other code setting
             // IsInMagic.
-            if (magProperty.MagPro == MagnetProperty.Both)
+            if (magProperty.MagPro == Mag.normal)
             {
                 if (IsInMagic && ETCInput.GetButtonDown("BigMagic"))
                 {
@@ -164,8 +164,8 @@ public class BigMagic : MonoBehaviour
         foreach (var go in magDic.Values)
         {
             MagProperty goPro = go.GetComponent<MagProperty>();
-            // Bodies with the Both property ignore the field.
-            if(goPro.MagPro != MagnetProperty.Both)
+            // Bodies with the normal property ignore the field.
+            if(goPro.MagPro != Mag.normal)
             {
                 // Unit vector toward this field; balls get 5x the force, e.g. 600 becomes 3000 per
                 // step.

@@ -122,7 +122,7 @@ public class LevelAchievement : MonoBehaviour
         int num = (int)achieveType;
         img.sprite = symbol[num];
         // Any language other than Chinese falls back to English.
-        if (LanguageManager.Instance.language == LanguageManager.Language.Chinese)
+        if (LanguageManager.Instance.language == Language.Chinese)
         {
             mainText.text = mainT[num];
             subText.text = subT[num];

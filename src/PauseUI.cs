@@ -289,8 +289,13 @@ public class PauseUI : UIBase
         audioSource.Play();
     }
 
+    private void Update()
+    {
+        JoystickControlAudio();
+    }
+
     /// <summary>
-    /// Reads the Audio axis for one step per push past 0.9; runs only where this method is called.
+    /// Reads the Audio axis for one step per push past 0.9.
     /// </summary>
     void JoystickControlAudio()
     {

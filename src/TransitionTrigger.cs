@@ -72,7 +72,7 @@ public class TransitionTrigger : MonoBehaviour {
 
     // 角色变身控件必须要在转化trigger才能用到
     void PlayerTransition() {
-        if(tplayerPro.TransState == TPlayerPro.PlayerTransStage.PlayerOrigin) {
+        if(tplayerPro.TransState == TransitionState.normal) {
             GameObject transGo = DecideTransGO();
             if (transGo != null) {
                 tplayerPro.PlayerTransition(transGo);

@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine (UnityEngine): a component that can be enabled and disabled.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                if (isEnabled == value)
+                    return;
+                isEnabled = value;
+                if (this is MonoBehaviour mb)
+                    Engine.EnabledChanged(mb);
+            }
+        }
+
+        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
+    }
+}

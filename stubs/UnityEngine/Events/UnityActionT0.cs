@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine (UnityEngine.Events): a listener with one argument.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+}
