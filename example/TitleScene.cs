@@ -70,11 +70,13 @@ public static class TitleScene
     }
 
     /// <summary>
-    /// A panel object under UIManager, named after its class, with its Canvas and CanvasGroup.
+    /// A panel object under UIManager, named after its class, with its Canvas and CanvasGroup; hidden
+    /// until UIManager first pushes it.
     /// </summary>
     public static GameObject Panel(string name, UIManager ui)
     {
         GameObject panel = Child(name, ui.transform);
+        panel.SetActive(false);
         panel.AddComponent<Canvas>();
         panel.AddComponent<CanvasGroup>();
         return panel;

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One in each scene. Its panels are its children, named after their class; the top of the stack
-/// is the active one.
+/// One in each scene. Its panels are its children, named after their class, hidden in the scene
+/// until first pushed; the top of the stack is the active one.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -25,6 +25,7 @@ public class UIManager : MonoBehaviour
             panelStack.Peek().DoOnPausing();
         }
         UIBase panel = transform.Find(name).GetComponent<UIBase>();
+        panel.gameObject.SetActive(true);
         panel.DoOnEntering();
         panelStack.Push(panel);
     }

@@ -53,7 +53,7 @@ public class MenuTests
     public void StartFadesToTheChaptersWhereAnOpenOneOpensItsWindow()
     {
         MainUI main = Title();
-        ChooseUI choose = Find<ChooseUI>();
+        ChooseUI choose = Panel<ChooseUI>();
         CanvasGroup black = UIManager.Instance.blackCanvas, menu = CG(main);
 
         Click(main.startBtn);
@@ -136,11 +136,13 @@ public class MenuTests
     public void OptionsStepTheVolumesDownToMuteSwitchTheLanguageAndPop()
     {
         MainUI main = Title();
-        OptionUI o = Find<OptionUI>();
+        OptionUI o = Panel<OptionUI>();
         AudioManager audio = AudioManager.Instance;
-        Slider music = o.musicWin.GetComponentInChildren<Slider>(), sound = o.soundWin.GetComponentInChildren<Slider>();
+        Press("Cancel"); // the options, never opened yet, don't take it
+        Assert.True(CG(main).interactable);
         Click(main.optionBtn);
         Engine.Run(1.4f);
+        Slider music = o.musicWin.GetComponentInChildren<Slider>(), sound = o.soundWin.GetComponentInChildren<Slider>();
 
         music.value = 0;
         Assert.Equal(0, audio.BGVolume);
@@ -186,7 +188,7 @@ public class MenuTests
         Save("Lv1_2", 3);
         Save("Lv2_1", 2);
         MainUI main = Title();
-        AchieveUI a = Find<AchieveUI>();
+        AchieveUI a = Panel<AchieveUI>();
         CanvasGroup menu = CG(main);
 
         Click(main.achieveBtn);
@@ -230,7 +232,7 @@ public class MenuTests
         Assert.Equal(0, cg.alpha);
 
         Click(main.optionBtn);
-        Click(Find<OptionUI>().languageBtn);
+        Click(Panel<OptionUI>().languageBtn);
         // A first crash in a level, told in English.
         CollisionTrigger pad = null;
         LevelRig rig = LevelRig.Load<NormalPlayer, NormalPlayer>(Level.Lv1_1, r =>
@@ -292,13 +294,16 @@ public class MenuTests
 
     static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
+    // Panels are hidden until first pushed, so they are found under UIManager by name.
+    static T Panel<T>() => UIManager.Instance.transform.Find(typeof(T).Name).GetComponent<T>();
+
     static CanvasGroup CG(Component c) => c.GetComponent<CanvasGroup>();
 
     static ChooseUI OpenChapter(int i)
     {
         Click(Title().startBtn);
         Engine.Run(1.3f);
-        ChooseUI choose = Find<ChooseUI>();
+        ChooseUI choose = Panel<ChooseUI>();
         Click(choose.chapterBtn[i].gameObject);
         Engine.Run(0.6f);
         return choose;
