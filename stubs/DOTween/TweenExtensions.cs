@@ -11,11 +11,6 @@ namespace DG.Tweening
             return !t.killed && !t.complete;
         }
 
-        public static bool IsComplete(this Tween t)
-        {
-            return t.complete;
-        }
-
         public static CustomYieldInstruction WaitForCompletion(this Tween t)
         {
             return new WaitForTweenCompletion(t);

@@ -6,7 +6,7 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         readonly float duration;
-        // Reads the start value and answers the setter by lerp factor (0 start, 1 end, beyond for Incremental).
+        // Reads the start value and answers the setter by lerp factor (0 start, 1 end).
         readonly Func<Action<float>> begin;
         Action<float> set;
         float elapsed;
@@ -25,7 +25,6 @@ namespace DG.Tweening
             bool end = elapsed >= duration - 0.0001f;
             float p = end ? 1 : elapsed / duration;
             if (loopType == LoopType.Yoyo && completedLoops % 2 == 1) set(1 - p);
-            else if (loopType == LoopType.Incremental) set(completedLoops + p);
             else set(p);
             return end ? Math.Max(0, elapsed - duration) : -1;
         }

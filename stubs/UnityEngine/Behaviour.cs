@@ -17,7 +17,5 @@ namespace UnityEngine
                     Engine.EnabledChanged(mb);
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 }

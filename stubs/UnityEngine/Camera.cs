@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public float aspect = 16f / 9f;
-        public bool orthographic = true;
 
         // The enabled camera on an active object tagged "MainCamera".
         public static Camera main

@@ -35,8 +35,8 @@ namespace UnityEngine
                 MakePrefab(child.gameObject);
         }
 
-        // Objects made during build get Awake and OnEnable only after it returns, as when a scene file loads.
-        public static void Build(Action build)
+        // Scripts added during build get Awake and OnEnable only after it returns, as when a scene file loads.
+        static void Build(Action build)
         {
             building++;
             try

@@ -4,12 +4,10 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float mass = 1f;
         public float drag;
         public float gravityScale = 1f;
         public bool freezeRotation;
-        public bool isKinematic;
 
         // A force acts over one fixed step.
         public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;

@@ -8,10 +8,8 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
-        // A copy is walked, so a listener may add or remove listeners.
+        // A copy is walked, so a listener may add listeners.
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
