@@ -5,10 +5,8 @@ using UnityEngine;
 /// Keeps the achievements and the counts they need across scene loads and program restarts
 /// (saved with IOXml), and announces each achievement the first time it is got.
 /// </summary>
-public class AchieveManager : MonoBehaviour
+public class AchieveManager : KeptManager<AchieveManager>
 {
-    public static AchieveManager Instance;
-
     public event Action<AchieveType> GetAchievementEvent;
 
     const string fileName = "AchieveData";
@@ -21,13 +19,8 @@ public class AchieveManager : MonoBehaviour
 
     void Awake()
     {
-        if (Instance != null && Instance != this)
-        {
-            Destroy(gameObject);
+        if (!Keep())
             return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
 
         data = IOXml.LoadData(fileName, typeof(AchieveData)) as AchieveData;
         if (data == null)

@@ -4,10 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Plays music and sounds by clip name and holds their volumes across scene loads.
 /// </summary>
-public class AudioManager : MonoBehaviour
+public class AudioManager : KeptManager<AudioManager>
 {
-    public static AudioManager Instance;
-
     public AudioClip[] audioClips;
     public AudioSource musicSource;
     public AudioSource soundSource;
@@ -41,13 +39,7 @@ public class AudioManager : MonoBehaviour
 
     void Awake()
     {
-        if (Instance != null && Instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
+        Keep();
     }
 
     public void PlayBGM(string name)

@@ -3,21 +3,13 @@ using UnityEngine;
 /// <summary>
 /// Holds the display language across scene loads.
 /// </summary>
-public class LanguageManager : MonoBehaviour
+public class LanguageManager : KeptManager<LanguageManager>
 {
-    public static LanguageManager Instance;
-
     public Language language;
 
     void Awake()
     {
-        if (Instance != null && Instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
+        Keep();
     }
 
     public void ChangeLanguage()

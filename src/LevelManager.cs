@@ -4,23 +4,15 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Keeps the current and next scene across scene loads and loads the next one.
 /// </summary>
-public class LevelManager : MonoBehaviour
+public class LevelManager : KeptManager<LevelManager>
 {
-    public static LevelManager Instance;
-
     public Level thisScene = Level.Main;
     public Level nextScene;
 
     void Awake()
     {
-        // The title scene is loaded again on Home; its copy goes away.
-        if (Instance != null && Instance != this)
-        {
-            Destroy(gameObject);
+        if (!Keep())
             return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
 
         // On first start the first level's record is made, or no chapter and no level could open.
         if (!IOXml.FileExist(Level.Lv1_1.ToString()))

@@ -107,7 +107,7 @@ namespace UnityEngine
             }
         }
 
-        // Forgets the world: every object (kept and prefab ones too) is destroyed, scenes, resources and input cleared.
+        // Forgets the world: every object, kept ones too, is destroyed; prefabs, scenes, resources and input are forgotten.
         public static void Reset()
         {
             foreach (GameObject go in objects.ToArray())
@@ -251,9 +251,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             var created = new List<MonoBehaviour>();
-            building++;
             GameObject copy = CopyTree(source, map);
-            building--;
             foreach (Object o in map.Values)
             {
                 if (o is Component c && !(c is Transform))
@@ -270,10 +268,7 @@ namespace UnityEngine
                 copy.transform.rotation = rotation;
             }
             foreach (MonoBehaviour mb in created)
-            {
-                awaitingAwake.Remove(mb);
                 Added(mb);
-            }
             return (T)map[original];
         }
 
@@ -296,7 +291,6 @@ namespace UnityEngine
                 {
                     mb.awoken = false;
                     mb.started = false;
-                    awaitingAwake.Add(mb);
                 }
                 copy.components.Add(clone);
                 map[c] = clone;
