@@ -20,7 +20,8 @@ public class AIPatrol : MonoBehaviour {
     public int WayPointIndex
     {
         get { return wayPointIndex; }
-        set { wayPointIndex = value; }
+        // A new waypoint drops any wait still pending, so the patrol heads for it at once.
+        set { wayPointIndex = value; StopAllCoroutines(); isDelay = false; }
     }
     bool isDelay;
 

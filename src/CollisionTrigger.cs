@@ -18,8 +18,8 @@ public class CollisionTrigger : MonoBehaviour
     void OnTriggerStay2D(Collider2D other)
     {
         // hadTrigger limits the kick to once per contact; it is cleared only when SmallPlayer
-        // leaves.
-        if (!hadTrigger && other.name == "SmallPlayer")
+        // leaves. Trigger messages reach a disabled script too, so enabled is checked here.
+        if (!hadTrigger && enabled && other.name == "SmallPlayer")
         {
             if (rb.velocity.y > 0.2f)
             {

@@ -24,11 +24,11 @@ public class Fade : MonoBehaviour
         {
             if (isFadeIn)
             {
-                rend.material.color = col;
                 // The step is per frame, not per second: delayTime 0.2 gives fadeTime 12, so alpha
                 // rises about 0.083 a frame and the fade takes about 12 frames whatever the frame
                 // rate.
-                col.a += 1 / fadeTime;
+                col.a = Mathf.Min(col.a + 1 / fadeTime, 1);
+                rend.material.color = col;
                 if (col.a >= 1)
                 {
                     ifFade = false;

@@ -24,8 +24,8 @@ public class TFade : MonoBehaviour
         {
             if (isFadeIn)
             {
+                col.a = Mathf.Min(col.a + 1 / fadeTime, 1);
                 text.color = col;
-                col.a += 1 / fadeTime;
                 if (col.a >= 1)
                 {
                     ifFade = false;

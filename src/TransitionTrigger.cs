@@ -102,7 +102,7 @@ public class TransitionTrigger : MonoBehaviour {
         }
 
         foreach (GameObject go in transDic.Values) {
-            dis.Add(Vector3.Distance(go.transform.position, transform.position), go);
+            dis.TryAdd(Vector3.Distance(go.transform.position, transform.position), go);
         }
 
         float shortestDis = dis.Keys.First();

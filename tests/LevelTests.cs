@@ -177,6 +177,8 @@ public class LevelTests
     public void EnemyKillsAPlayerAndTheLevelIsPutBackAsItStarted()
     {
         Load();
+        enemies[1].GetComponent<AIPatrol>().delayTime = 1.5f;
+        Engine.Run(1f); // enemies[1] waits at its first point from about 0.96 s
         Touch(rig.small, keys[0]);
         EnemyPro stomped = enemies[0];
         Host.Collide(rig.big.transform, stomped, stomped.transform.position + Vector3.up);
@@ -198,6 +200,9 @@ public class LevelTests
         Assert.Equal("0 / 5", hud.keyNumText.text);
         Assert.False(anim.GetBool("Dying"));
         Assert.True(Con(rig.small).CanControl);
+        Engine.Run(0.5f); // no wait is left over: back at its first point, facing as it started
+        Assert.InRange(enemies[1].transform.position.x, -7.1f, -6.5f);
+        Assert.False(enemies[1].GetComponent<SpriteRenderer>().flipX);
 
         rig.big.SendMessage("JumpLifeOver");
         rig.big.SendMessage("JumpLifeOver");

@@ -258,9 +258,14 @@ public class MenuTests
         Assert.Same(kept, AchieveManager.Instance);
         Assert.True(LevelManager.Instance && AudioManager.Instance && LanguageManager.Instance);
         Assert.True(CG(Find<MainUI>()).interactable);
+        Click(Find<MainUI>().startBtn);
+        Engine.Run(1.4f);
+        Click(Panel<ChooseUI>().chapterBtn[0].gameObject);
+        Engine.Run(0.6f); // the chapter window is open; it tweens again as the world ends
 
         Engine.Reset(); // the program ends; the save folder stays
         main = Title();
+        Assert.Equal(Vector3.one, main.startBtn.transform.localScale);
         var got = new List<AchieveType>();
         AchieveManager.Instance.GetAchievementEvent += got.Add;
         Assert.True(AchieveManager.Instance.GetAchievementState(AchieveType.Producer));

@@ -237,19 +237,19 @@ public class PlayTests
         });
         Material m = sprite.GetComponent<SpriteRenderer>().material;
         Text text = label.GetComponent<Text>();
-        Fade.FadeIn(sprite);
-        TFade.TFadeIn(label);
+        Fade.FadeIn(sprite, 0.25f);
+        TFade.TFadeIn(label, 0.25f);
         Assert.True(sprite.activeSelf && label.activeSelf);
         Assert.Equal(0, m.color.a);
         Assert.Equal(0, text.color.a);
-        Engine.Run(0.1f); // 5 of 12 frames (0.2 s at 60 frames a second, whatever the frame rate)
+        Engine.Run(0.1f); // 5 of 15 frames (0.25 s at 60 frames a second, whatever the frame rate)
         Assert.InRange(m.color.a, 0.3f, 0.4f);
         Assert.InRange(text.color.a, 0.3f, 0.4f);
-        Engine.Run(0.2f);
+        Engine.Run(0.25f);
         Assert.False(sprite.GetComponent<Fade>());
         Assert.False(label.GetComponent<TFade>());
-        Assert.Equal(1, m.color.a, 3);
-        Assert.Equal(1, text.color.a, 3);
+        Assert.Equal(1f, m.color.a);
+        Assert.Equal(1f, text.color.a);
 
         Fade.FadeOut(sprite);
         TFade.TFadeOut(label);

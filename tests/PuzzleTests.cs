@@ -107,6 +107,10 @@ public class PuzzleTests
         Assert.Equal(Mag.normal, rig.big.GetComponent<MPlayerPro>().MagPro);
         Assert.Equal(Mag.normal, rig.small.GetComponent<MPlayerPro>().MagPro);
         Assert.False(bigCon.CanJump || magic.colTrigger.enabled);
+        rig.big.GetComponent<Rigidbody2D>().velocity = Vector2.up;
+        Stay(magic.colTrigger, rig.small); // the bump pad gives no kick while tethered
+        Assert.Equal(0, V(rig.small).y);
+        Assert.Equal(0, AchieveManager.Instance.GetCrashTimes());
         ETCInput.SetAxis("SmallHor", 1);
         ETCInput.SetAxis("SmallVer", -0.5f);
         Engine.Step();
@@ -172,16 +176,19 @@ public class PuzzleTests
     {
         Switch box = null;
         Trigger plate = null;
+        PortalSwitch tie = null;
         var rig = TRig(r =>
         {
             box = Box<Switch>(TransType.sw, 0);
             plate = Box<Trigger>(TransType.trigger, 2);
+            tie = Box<PortalSwitch>(TransType.portalSw, -2);
         });
         var t = rig.big.GetComponent<TPlayerPro>();
         var reach = rig.big.GetComponentInChildren<TransitionTrigger>();
         var rb = rig.big.GetComponent<Rigidbody2D>();
         In(reach, plate.transform.parent);
         In(reach, box.transform.parent);
+        In(reach, tie.transform.parent); // as near as the box, which was found first
         Assert.True(reach.GetComponent<SpriteRenderer>().enabled);
 
         Press();
@@ -210,6 +217,7 @@ public class PuzzleTests
         Assert.True(Col(door));
 
         Out(reach, box.transform.parent);
+        Out(reach, tie.transform.parent);
         Press();
         Assert.True(t.triggerGo.activeSelf);
         In(t.triggerGo.GetComponent<Trigger>(), rig.small);
@@ -265,7 +273,10 @@ public class PuzzleTests
         {
             arm = Add<AutoMoveTrigger>("Arm");
             disarm = Add<ReadyMoveTrigger>("Disarm");
-            arm.aiPatrol = Patrol(Host.Go("Route"), 3);
+            arm.aiPatrol = Patrol(Host.Go("Route"), 1);
+            arm.aiPatrol.patrolPos.Add(Host.Go("P2").transform);
+            arm.aiPatrol.patrolPos[1].position = new Vector3(3, 0, 0);
+            arm.aiPatrol.delayTime = 0.5f;
         });
         var t = rig.big.GetComponent<TPlayerPro>();
         Transform big = rig.big.transform, pf = t.movingPfGo.transform;
@@ -281,7 +292,7 @@ public class PuzzleTests
         Assert.True(t.movingPfGo.activeSelf);
         Assert.Null(rig.big.GetComponent<Rigidbody2D>());
         Assert.False(rig.big.GetComponent<PlayerController>().enabled);
-        Engine.Run(1f); // 2 a second toward x 3, the player on it
+        Engine.Run(1f); // 2 a second toward x 1, the player on it; it waits there
         Assert.InRange(pf.position.x, 0.9f, 1.1f);
         Assert.InRange(big.position.x, 0.9f, 1.1f);
         Press();
@@ -291,6 +302,11 @@ public class PuzzleTests
         var rb = rig.big.GetComponent<Rigidbody2D>();
         Assert.Equal(2, rb.mass);
         Assert.True(rb.velocity.y > 0);
+        In(arm, big);
+        Press();
+        Engine.Run(1f); // turned back during a wait, the next ride moves on toward x 3
+        Assert.True(pf.position.x > 1.5f);
+        Press();
         Hit(Add<Harmmer>("Hammer"), big); // turned back, it can die
         Assert.Equal(LifeState.Die, t.State);
     }

@@ -110,10 +110,14 @@ namespace UnityEngine
         // Forgets the world: every object, kept ones too, is destroyed; prefabs, scenes, resources and input are forgotten.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
+            // A teardown may make new objects (a fade's new tween runner), so it goes on until none is left.
+            while (objects.Exists(go => go.transform.parent == null))
             {
-                if (go.transform.parent == null)
-                    DestroyNow(go);
+                foreach (GameObject go in objects.ToArray())
+                {
+                    if (go.transform.parent == null)
+                        DestroyNow(go);
+                }
             }
             objects.Clear();
             routines.Clear();
