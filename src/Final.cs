@@ -33,8 +33,7 @@ public class Final : MonoBehaviour {
         {
             if (GameManager.Instance.KeyNum >= 3)
             {
-                // Entries are counted, not tracked by identity, so exit removes the last entry
-                // whoever leaves.
+                // Entries are tracked by identity, so exit removes only the one who leaves.
                 playerList.Add(other.gameObject);
                 // isEnter makes the ending run only once.
                 if (playerList.Count >= 2 && !isEnter)
@@ -50,8 +49,7 @@ public class Final : MonoBehaviour {
     {
         if (other.tag == "Player")
         {
-            if (playerList.Count > 0)
-                playerList.RemoveAt(playerList.Count - 1);
+            playerList.Remove(other.gameObject);
         }
     }
 

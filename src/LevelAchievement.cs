@@ -133,6 +133,8 @@ public class LevelAchievement : MonoBehaviour
             subText.text = subTEn[num];
         }
 
+        // A newer notice restarts the timing, so an earlier one can't fade it out early.
+        StopAllCoroutines();
         StartCoroutine(AchievementFade());
     }
 

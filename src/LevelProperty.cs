@@ -80,6 +80,8 @@ public class LevelProperty : MonoBehaviour
     {
         // Reset everything OnEnable assumes: zero scale so the next pop-in tween starts from
         // nothing, dark stars, and a hidden access overlay.
+        // A scale-in still running would otherwise complete on the hidden card.
+        transform.DOKill();
         chooseUI.CanStart = false;
         transform.localScale = Vector3.zero;
         for (int i = 0; i < starImg.Length; i++)

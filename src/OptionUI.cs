@@ -220,14 +220,14 @@ public class OptionUI : UIBase
     }
 
     /// <summary>
-    /// Acts on one frame only, when the axis goes past 0.9 and is still moving outward, so holding
-    /// the stick gives a single step rather than one every frame.
+    /// Acts on one frame only, when the axis crosses 0.9, so holding the stick, or pushing it on
+    /// past 0.9, gives a single step rather than one every frame.
     /// </summary>
     void JoystickControlAudio()
     {
         lastAxis = nowAxis;
         nowAxis = Input.GetAxis("Audio");
-        if (nowAxis < -0.9f && nowAxis < lastAxis)
+        if (nowAxis < -0.9f && lastAxis >= -0.9f)
         {
             // The sound window is tried first; only the open window is changed.
             if (soundWin.activeSelf)
@@ -241,7 +241,7 @@ public class OptionUI : UIBase
                 return;
             }
         }
-        if (nowAxis > 0.9f && nowAxis > lastAxis)
+        if (nowAxis > 0.9f && lastAxis <= 0.9f)
         {
             if (soundWin.activeSelf)
             {

@@ -40,6 +40,15 @@ namespace DG.Tweening
             return On(target, DOTween.To(() => target.orthographicSize, x => target.orthographicSize = x, endValue, duration));
         }
 
+        // Kills the live tweens made on target, without completing them; answers how many.
+        public static int DOKill(this Component target)
+        {
+            int n = 0;
+            foreach (Tween t in DOTween.tweens)
+                if (t.target == (object)target && t.IsActive()) { t.killed = true; n++; }
+            return n;
+        }
+
         static Tweener On(Object target, Tweener t)
         {
             t.target = target;
