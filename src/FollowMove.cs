@@ -12,23 +12,23 @@ public class FollowMove : MonoBehaviour
             {
                 // BigPlayer keeps its BigMagic on a child, so it is looked up in children;
                 // SmallPlayer has SmallMagic on itself.
-                var small = other.GetComponentInChildren<BigMagic>();
+                var bigMagic = other.GetComponentInChildren<BigMagic>();
                 // While in the magic field both bodies are carried together, so the small body's
                 // transform is parented here too.
-                if(small!=null&&small.IsInMagic&&other.transform.parent!=transform)
+                if(bigMagic!=null&&bigMagic.IsInMagic&&other.transform.parent!=transform)
                 {
                     other.transform.parent = transform;
-                    small.smallTrans.parent = transform;
+                    bigMagic.smallTrans.parent = transform;
                     return;
                 }
                
             }
             else if(other.name=="SmallPlayer")
             {
-                var small = other.GetComponent<SmallMagic>();
+                var smallMagic = other.GetComponent<SmallMagic>();
                 // A SmallPlayer in the field is already carried through the BigPlayer branch, so
                 // it is not parented on its own.
-                if(small!=null&&small.bigMagic.IsInMagic)
+                if(smallMagic!=null&&smallMagic.bigMagic.IsInMagic)
                 {
                     return;
                 }
@@ -72,20 +72,20 @@ public class FollowMove : MonoBehaviour
             //离开与另一方的变身磁场
             if (other.name == "BigPlayer")
             {
-                var small = other.GetComponentInChildren<BigMagic>();
+                var bigMagic = other.GetComponentInChildren<BigMagic>();
                 // Only release the pair if this transform is the one carrying them, so leaving one
                 // platform while standing on another does not drop the other carrier.
-                if (small != null && small.IsInMagic && other.transform.parent == transform)
+                if (bigMagic != null && bigMagic.IsInMagic && other.transform.parent == transform)
                 {
                     other.transform.parent = null;
-                    small.smallTrans.parent = null;
+                    bigMagic.smallTrans.parent = null;
                     return;
                 }
             }
             else if (other.name == "SmallPlayer")
             {
-                var small = other.GetComponent<SmallMagic>();
-                if (small != null && small.bigMagic.IsInMagic)
+                var smallMagic = other.GetComponent<SmallMagic>();
+                if (smallMagic != null && smallMagic.bigMagic.IsInMagic)
                 {
                     return;
                 }
