@@ -106,15 +106,14 @@ public class AchieveUI : UIBase
     /// </summary>
     void TextValueChange(Text txt, int maxValue, int recentValue)
     {
-        string temp = maxValue.ToString();
-        string temp2 = recentValue.ToString();
+        string maxText = maxValue.ToString();
         if (recentValue >= maxValue)
         {
-            txt.text = temp + " / " + temp;
+            txt.text = maxText + " / " + maxText;
         }
         else
         {
-           txt.text = temp2 + " / " + temp;
+           txt.text = recentValue.ToString() + " / " + maxText;
         }
     }
 } 

@@ -9,10 +9,10 @@ public class Harmmer : MonoBehaviour
         // Anything tagged Player or Enemy without AliveOrDie is ignored, with no effect.
         if(other.gameObject.tag=="Player"||other.gameObject.tag=="Enemy")
         {
-            AliveOrDie temp = other.gameObject.GetComponent<AliveOrDie>();
-            if(temp!=null)
+            AliveOrDie life = other.gameObject.GetComponent<AliveOrDie>();
+            if(life!=null)
             {
-                temp.State = LifeState.Die;
+                life.State = LifeState.Die;
                 return;
             }
         }

@@ -49,10 +49,10 @@ public class Lurker : MonoBehaviour
     {
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Enemy")
         {
-            AliveOrDie temp = other.gameObject.GetComponent<AliveOrDie>();
-            if (temp != null)
+            AliveOrDie life = other.gameObject.GetComponent<AliveOrDie>();
+            if (life != null)
             {
-                temp.State = LifeState.Die;
+                life.State = LifeState.Die;
                 return;
             }
         }

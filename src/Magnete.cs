@@ -10,11 +10,11 @@ public class Magnete : MonoBehaviour
     {
         if(other.tag=="Player"||other.tag=="Ball")
         {
-            MagProperty temp = other.GetComponent<MagProperty>();
+            MagProperty otherPro = other.GetComponent<MagProperty>();
             // Compared first so the setter's effects and sound are not replayed.
-            if(temp.MagPro!=mag)
+            if(otherPro.MagPro!=mag)
             {
-                temp.MagPro = mag;
+                otherPro.MagPro = mag;
             }
         }
     }

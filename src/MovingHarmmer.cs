@@ -9,10 +9,10 @@ public class MovingHarmmer : MonoBehaviour
 
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Enemy")
         {
-            AliveOrDie temp = other.gameObject.GetComponent<AliveOrDie>();
-            if (temp != null)
+            AliveOrDie life = other.gameObject.GetComponent<AliveOrDie>();
+            if (life != null)
             {
-                temp.State = LifeState.Die;
+                life.State = LifeState.Die;
             }
         }
         // Any solid, non-trigger collision other than its parent destroys the hammer, including
