@@ -22,7 +22,7 @@ public class PlayerInvisible : MonoBehaviour
             AliveOrDie lifeCon = GetComponentInParent<AliveOrDie>();
             if (lifeCon != null)
             {
-                GetComponentInParent<AliveOrDie>().State = LifeState.Die;
+                lifeCon.State = LifeState.Die;
             }
         }
     }
